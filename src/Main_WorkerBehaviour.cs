@@ -2,7 +2,7 @@ using UnityEngine;
 
 public enum itemType
 {
-    Picaxe,
+    Pickaxe,
     Shovel
 }
 
@@ -52,9 +52,7 @@ public class WorkerBehaviour : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        // The layer mask is cast to float and passed as the ray's maximum distance, so no layer
-        // filter is applied to this cast.
-        if (Physics.Raycast(ray, out hit, (float)coalsLayer))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, coalsLayer))
         {
             if (hit.transform.tag == "Coal")
             {
@@ -78,7 +76,7 @@ public class WorkerBehaviour : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, (float)coalsLayer))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, coalsLayer))
         {
             // Dig particles are spawned for any hit, but only hits on Coal objects schedule their
             // removal.
@@ -154,7 +152,7 @@ public class WorkerBehaviour : MonoBehaviour
     {
         switch (itType)
         {
-            case itemType.Picaxe:
+            case itemType.Pickaxe:
                 _picaxe.SetActive(true);
                 _shovel.SetActive(false);
                 _workState = 0;
