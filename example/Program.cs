@@ -56,6 +56,7 @@ public static class Program
             case "key":
                 Input.keysDown.Add(Enum.Parse<KeyCode>(w[1]));
                 Frame();
+                Frame();
                 break;
             case "hold":
                 Input.axes[w[1]] = float.Parse(w[2]);
