@@ -12,7 +12,7 @@ public static class Program
 {
     public const float Step = 0.1f;
     private const float PickUpLength = 0.5f;
-    private static readonly string[] screenKinds = { "text", "view", "state" };
+    private static readonly string[] screenKinds = { "text", "sound", "view", "state" };
     private static Dictionary<(object, string), string> shown = new Dictionary<(object, string), string>();
     private static bool fresh;
     private static bool loaded;
@@ -208,7 +208,8 @@ public static class Program
     }
 
     /// <summary>Prints what changed since the last call: objects shown (+) and hidden (-), texts, sounds,
-    /// animations, positions, cameras and the game's state. A scene's first screen is its texts alone.</summary>
+    /// animations, positions, cameras and the game's state. A scene's first screen leaves out the
+    /// objects, animations and positions.</summary>
     public static void Show()
     {
         Dictionary<(object, string), string> now = Snapshot();
@@ -276,7 +277,7 @@ public static class Program
                 }
                 if (line != null)
                 {
-                    s[(c, c is Text || c is Toggle || c is Slider ? "text" : "other")] = line;
+                    s[(c, c is AudioSource ? "sound" : c is Text || c is Toggle || c is Slider ? "text" : "other")] = line;
                 }
             }
         }

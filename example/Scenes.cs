@@ -137,7 +137,7 @@ public static class Scenes
         Add<SceneTransaction>(Trigger("Lift", 10, -20, 270, 1.5f), "sceneToLoad", "Intro");
         Add<TutorialTrigger>(Trigger("TutorialZone", 0, 10, 180, 2f), "text", "Вземи кирката и разбий въглищния пласт.",
             "img", new Sprite { name = "TutorialPicture" });
-        Add<ObjectInforamtion>(Trigger("InfoBoard", -10, 15, 90, 1.5f), "name", "Газомер",
+        Add<ObjectInforamtion>(Trigger("InfoBoard", 2, 10, 270, 1.5f), "name", "Газомер",
             "information", "Уред, който измерва вредните газове в мината.", "sprite", new Sprite { name = "GasMeterPicture" });
     }
 

@@ -9,4 +9,28 @@ public class ObjectInforamtion : MonoBehaviour
     [TextArea]
     public string information;
     public Sprite sprite;
+
+    /// <summary>
+    /// Any of the three player tags gets the information prompt, and I opens this object's
+    /// information.
+    /// </summary>
+    private void OnTriggerStay(Collider other)
+    {
+        if (other.tag == "Worker" || other.tag == "Mechanic" || other.tag == "GasCheck")
+        {
+            FindObjectOfType<UiManager>().ShowInformationPopUp(true);
+            if (Input.GetKeyDown(KeyCode.I))
+            {
+                FindObjectOfType<UiManager>().ShowInformation(name, information, sprite);
+            }
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.tag == "Worker" || other.tag == "Mechanic" || other.tag == "GasCheck")
+        {
+            FindObjectOfType<UiManager>().ShowInformationPopUp(false);
+        }
+    }
 }

@@ -100,6 +100,7 @@ public class UiManager : MonoBehaviour
             {
                 PauseGame(true);
                 HelpText.SetActive(true);
+                upgradePanel.SetActive(false);
                 PauseCanvas.SetActive(false);
                 Tutorials.SetActive(false);
                 InformationText.SetActive(false);
