@@ -101,13 +101,7 @@ public class MineTests : Play
     [Fact]
     public void AWholeTutorialRunTipsAFullBarrowIntoTheContainer()
     {
-        string screens = Start();
-        screens += Do("go Pickaxe", "key E", "wait 1");
-        for (int i = 1; i <= 10; i++)
-        {
-            screens += Do("go Coal" + i, "mouse 1");
-        }
-        screens += Dig(10) + Do("go CoalContainer");
+        string screens = Start() + Break(10) + Dig(10) + Do("go CoalContainer");
         Assert.Equal(9, Get<CoalContainer>("CoalContainer").coalsCount);
         Assert.False(Find("BarrowCoal1").activeSelf);
         Assert.Equal("Coals_izsipvane", Get<Animator>("WheelBarrow").state);

@@ -56,25 +56,26 @@ public abstract class Play
         return Find(name).GetComponent<T>();
     }
 
-    protected static void Take(string tool)
+    protected static string Take(string tool)
     {
-        Do("go " + tool, "key E", "wait 1");
+        return Do("go " + tool, "key E", "wait 1");
     }
 
-    /// <summary>Breaks seams Coal1..Coal{count} with the pickaxe.</summary>
-    protected static void Break(int count)
+    /// <summary>Breaks seams Coal1..Coal{count} with the pickaxe; returns the screens.</summary>
+    protected static string Break(int count)
     {
-        Take("Pickaxe");
+        string screens = Take("Pickaxe");
         for (int i = 1; i <= count; i++)
         {
-            Do("go Coal" + i, "mouse 1");
+            screens += Do("go Coal" + i, "mouse 1");
         }
+        return screens;
     }
 
     /// <summary>Takes the shovel and the barrow, then digs seams Coal1..Coal{count}; returns the screens.</summary>
     protected static string Dig(int count)
     {
-        string screens = Do("go Shovel", "key E", "wait 1", "go WheelBarrow", "key E");
+        string screens = Take("Shovel") + Do("go WheelBarrow", "key E");
         for (int i = 1; i <= count; i++)
         {
             screens += Do("go Coal" + i, "mouse 1");

@@ -76,17 +76,13 @@ namespace UnityEngine
                     Wake(go, false);
                 }
             }
-            ForEachBehaviour(b => { if (b.enabled && !b.started) { b.started = true; Send(b, "Start"); } });
+            ForEachBehaviour(b => { if (b.enabled) { StartOnce(b); } });
             Triggers();
             ForEachBehaviour(b =>
             {
                 if (b.enabled)
                 {
-                    if (!b.started)
-                    {
-                        b.started = true;
-                        Send(b, "Start");
-                    }
+                    StartOnce(b);
                     Send(b, "Update");
                 }
             });
@@ -129,6 +125,15 @@ namespace UnityEngine
         {
             pendingScene = name;
             pendingOperation = operation;
+        }
+
+        private static void StartOnce(MonoBehaviour b)
+        {
+            if (!b.started)
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
         }
 
         private static void ForEachBehaviour(Action<MonoBehaviour> act)
