@@ -57,6 +57,7 @@ public static class Program
                 Input.keysDown.Add(Enum.Parse<KeyCode>(w[1]));
                 Frame();
                 Frame();
+                Frame();
                 break;
             case "hold":
                 Input.axes[w[1]] = float.Parse(w[2]);

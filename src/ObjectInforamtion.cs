@@ -11,6 +11,20 @@ public class ObjectInforamtion : MonoBehaviour
     public Sprite sprite;
 
     /// <summary>
+    /// I is read in Update while time runs, as physics steps do, and handled at the next physics
+    /// step, once, however many steps a frame has.
+    /// </summary>
+    private bool _iPressed;
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.I) && Time.timeScale > 0)
+        {
+            _iPressed = true;
+        }
+    }
+
+    /// <summary>
     /// Any of the three player tags gets the information prompt, and I opens this object's
     /// information.
     /// </summary>
@@ -19,10 +33,20 @@ public class ObjectInforamtion : MonoBehaviour
         if (other.tag == "Worker" || other.tag == "Mechanic" || other.tag == "GasCheck")
         {
             FindObjectOfType<UiManager>().ShowInformationPopUp(true);
-            if (Input.GetKeyDown(KeyCode.I))
+            if (_iPressed)
             {
+                _iPressed = false;
                 FindObjectOfType<UiManager>().ShowInformation(name, information, sprite);
             }
+        }
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Worker" || other.tag == "Mechanic" || other.tag == "GasCheck")
+        {
+            // A press made before the player came in is not carried into the trigger.
+            _iPressed = false;
         }
     }
 

@@ -6,8 +6,22 @@ public class PickUpItem : MonoBehaviour
     private itemType itemType;
 
     /// <summary>
-    /// Runs every physics step while a Worker is inside, so the prompt is shown again and E is
-    /// polled here.
+    /// E is read in Update while time runs, as physics steps do, and handled at the next physics
+    /// step, once, however many steps a frame has.
+    /// </summary>
+    private bool _ePressed;
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.E) && Time.timeScale > 0)
+        {
+            _ePressed = true;
+        }
+    }
+
+    /// <summary>
+    /// Runs every physics step while a Worker is inside, so the prompt is shown again and the E
+    /// pressed since the last step is handled here.
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
@@ -16,8 +30,9 @@ public class PickUpItem : MonoBehaviour
             // Any item type other than Pickaxe is labelled as a shovel.
             string text = itemType==itemType.Pickaxe?"Кирка":"Лопата";
             FindObjectOfType<UiManager>().ShowPopUpText("за да вземеш " + text);
-            if (Input.GetKeyDown(KeyCode.E))
+            if (_ePressed)
             {
+                _ePressed = false;
                 // Takes the first WorkerBehaviour found in the scene, not necessarily the
                 // colliding one.
                 WorkerBehaviour sayo = FindObjectOfType<WorkerBehaviour>();
@@ -36,6 +51,15 @@ public class PickUpItem : MonoBehaviour
 
                 }
             }
+        }
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Worker")
+        {
+            // A press made before the worker came in is not carried into the trigger.
+            _ePressed = false;
         }
     }
 

@@ -6,6 +6,20 @@ public class RingBehaviour : MonoBehaviour
     private AudioClip ringSound;
 
     /// <summary>
+    /// E is read in Update while time runs, as physics steps do, and handled at the next physics
+    /// step, once, however many steps a frame has.
+    /// </summary>
+    private bool _ePressed;
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.E) && Time.timeScale > 0)
+        {
+            _ePressed = true;
+        }
+    }
+
+    /// <summary>
     /// Any of the three player tags can ring. PlayClipAtPoint uses a temporary source, so the bell
     /// plays independently of this object.
     /// </summary>
@@ -14,10 +28,20 @@ public class RingBehaviour : MonoBehaviour
         if (other.tag == "Worker" || other.tag == "Mechanic" || other.tag == "GasCheck")
         {
             FindObjectOfType<UiManager>().ShowPopUpText("за да биеш звънеца");
-            if (Input.GetKeyDown(KeyCode.E))
+            if (_ePressed)
             {
+                _ePressed = false;
                 AudioSource.PlayClipAtPoint(ringSound, transform.position);
             }
+        }
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Worker" || other.tag == "Mechanic" || other.tag == "GasCheck")
+        {
+            // A press made before the player came in is not carried into the trigger.
+            _ePressed = false;
         }
     }
 

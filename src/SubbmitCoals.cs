@@ -20,12 +20,16 @@ public class SubbmitCoals : MonoBehaviour
 
     private float _cutsceneEnd;
     bool cutsceneIsPlaying;
+    /// <summary>
+    /// The one endCutscene of the cutscene that plays, so a stale one cannot end a later cutscene.
+    /// </summary>
+    private Coroutine _endingCutscene;
 
     private void Update()
     {
-        if (cutsceneIsPlaying)
+        if (cutsceneIsPlaying && _endingCutscene == null)
         {
-            StartCoroutine(endCutscene());
+            _endingCutscene = StartCoroutine(endCutscene());
         }
 
     }
@@ -48,6 +52,7 @@ public class SubbmitCoals : MonoBehaviour
         }
         cutsceneIsPlaying = false;
         GameManager.inputEnabled = true;
+        _endingCutscene = null;
       
     }
 
@@ -87,12 +92,18 @@ public class SubbmitCoals : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving early ends the cutscene at once, with the same steps as endCutscene.
+    /// Leaving early ends the cutscene at once, with the same steps as endCutscene, and stops its
+    /// endCutscene.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
         if (other.name == "Train" || other.name == "Horse")
         {
+            if (_endingCutscene != null)
+            {
+                StopCoroutine(_endingCutscene);
+                _endingCutscene = null;
+            }
             wire.SetActive(false);
             mineCart2.SetActive(false);
             cutsceneCamera.SetActive(false);

@@ -21,6 +21,11 @@ public class TrainBehaviour : MonoBehaviour
     [SerializeField]
     private float speed;
     private MechanicBehaviour mechanic;
+    /// <summary>
+    /// E is read in Update while time runs, as physics steps do, and handled at the next physics
+    /// step, once, however many steps a frame has.
+    /// </summary>
+    private bool _ePressed;
 
     /// <summary>
     /// Cleared when the train reaches z -73.5 heading forward, which blocks MoveTrain until the
@@ -31,6 +36,10 @@ public class TrainBehaviour : MonoBehaviour
 
     private void Update()
     {
+        if (Input.GetKeyDown(KeyCode.E) && Time.timeScale > 0)
+        {
+            _ePressed = true;
+        }
         if (_drivingTrain)
         {
             if (GameManager.inputEnabled)
@@ -128,7 +137,8 @@ public class TrainBehaviour : MonoBehaviour
     {
         if (other.transform.tag == "Mechanic")
         {
-            // Cached on every stay and kept after exit, so Update can still use it.
+            // Cached on every stay and cleared on exit, so Update uses it only while the mechanic
+            // is inside.
             mechanic = other.GetComponentInChildren<MechanicBehaviour>();
 
             if (mechanic)
@@ -141,8 +151,9 @@ public class TrainBehaviour : MonoBehaviour
                 {
                     FindObjectOfType<UiManager>().ShowPopUpText("за да използваш");
                 }
-                if (Input.GetKeyDown(KeyCode.E))
+                if (_ePressed)
                 {
+                    _ePressed = false;
                     if (!_drivingTrain)
                     {
                         _drivingTrain = true;
@@ -184,10 +195,19 @@ public class TrainBehaviour : MonoBehaviour
             }
         }
     }
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.transform.tag == "Mechanic")
+        {
+            // A press made before the mechanic came in is not carried into the trigger.
+            _ePressed = false;
+        }
+    }
     private void OnTriggerExit(Collider other)
     {
         if (other.transform.tag == "Mechanic")
         {
+            mechanic = null;
             FindObjectOfType<UiManager>().HidePopUpText();
             Debug.Log("Exit");
         }

@@ -61,6 +61,9 @@ public class UiManager : MonoBehaviour
     private bool tutWasActive = false;
     private float timeBetweenAlerts = 60.0f;
     private int dynamiteCountdown = 5;
+    private Coroutine removeAlert;
+    private Coroutine warrningCountDown;
+    private Coroutine hideDynamiteWarrning;
 
 
 
@@ -216,9 +219,12 @@ public class UiManager : MonoBehaviour
     {
         AlertText.gameObject.SetActive(true);
         AlertText.text = text;
-        // Each call starts its own timer, so an earlier timer can hide a newer alert before that
-        // alert's own 5 seconds are up.
-        StartCoroutine(RemoveAlert());
+        // A new alert stops the earlier alert's timer, so each alert shows its own 5 seconds.
+        if (removeAlert != null)
+        {
+            StopCoroutine(removeAlert);
+        }
+        removeAlert = StartCoroutine(RemoveAlert());
     }
 
     public void CloseHelpPanel()
@@ -298,8 +304,7 @@ public class UiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarting sets the counter back to 5, but coroutines from an earlier call keep running
-    /// alongside the new ones.
+    /// Restarting sets the counter back to 5 and stops the coroutines of an earlier call.
     /// </summary>
     public void DynamiteWarrning()
     {
@@ -307,8 +312,13 @@ public class UiManager : MonoBehaviour
         dynamiteCountdown = 5;
         DynamiteWarrrning.SetActive(true);
         DynamiteWarrrningTextObj.SetActive(true);
-        StartCoroutine(WarrningCountDown());
-        StartCoroutine(HideDynamiteWarrning());
+        if (warrningCountDown != null)
+        {
+            StopCoroutine(warrningCountDown);
+            StopCoroutine(hideDynamiteWarrning);
+        }
+        warrningCountDown = StartCoroutine(WarrningCountDown());
+        hideDynamiteWarrning = StartCoroutine(HideDynamiteWarrning());
 
     }
 

@@ -8,6 +8,12 @@ public class WheelBarrow : MonoBehaviour
 
     [SerializeField] private Animator animator;
 
+    /// <summary>
+    /// E is read in Update while time runs, as physics steps do, and handled at the next physics
+    /// step, once, however many steps a frame has.
+    /// </summary>
+    private bool _ePressed;
+
     void Start()
     {
         foreach (GameObject item in coalsInWheelBarrow)
@@ -25,6 +31,14 @@ public class WheelBarrow : MonoBehaviour
         }
     }
 
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.E) && Time.timeScale > 0)
+        {
+            _ePressed = true;
+        }
+    }
+
     void OnTriggerStay(Collider other)
     {
         if (other.tag == "Worker")
@@ -39,8 +53,9 @@ public class WheelBarrow : MonoBehaviour
             {
                 FindObjectOfType<UiManager>().ShowPopUpText("за да оставиш количката");
             }
-            if (Input.GetKeyDown(KeyCode.E))
+            if (_ePressed)
             {
+                _ePressed = false;
                 if (!gameObject.transform.parent)
                 {
                     gameObject.transform.parent = other.transform;
@@ -87,6 +102,11 @@ public class WheelBarrow : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        if (other.tag == "Worker")
+        {
+            // A press made before the worker came in is not carried into the trigger.
+            _ePressed = false;
+        }
         if (other.tag == "CoalContainer")
         {
             // The barrow empties only when it is completely full; a partial load shows an alert

@@ -74,6 +74,11 @@ public class TrainTests : Play
         Do("wait 4");
         Assert.True(GameManager.inputEnabled);
         Assert.False(Find("CutsceneCamera").activeSelf || Find("Wire").activeSelf || Find("MineCart2").activeSelf);
+        Do("key R", "hold Vertical 1 0.6", "key R", "hold Vertical 1 0.8", "wait 1");
+        Assert.False(GameManager.inputEnabled);
+        Assert.True(Find("CutsceneCamera").activeSelf);
+        Do("wait 4.5");
+        Assert.True(GameManager.inputEnabled);
 
         Board();
         Do("hold Vertical 1 8");

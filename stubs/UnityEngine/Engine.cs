@@ -7,15 +7,17 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    /// <summary>A running coroutine, as StartCoroutine hands it back for StopCoroutine.</summary>
+    public class Coroutine
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator body;
+        internal int frame;
+        internal double until;
+    }
+
     public static class Engine
     {
-        private class Routine
-        {
-            public MonoBehaviour owner;
-            public IEnumerator body;
-            public int frame;
-            public double until;
-        }
 
         /// <summary>The scene builders, by scene name; the host registers them.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -31,7 +33,7 @@ namespace UnityEngine
         private static bool building;
         private static string pendingScene;
         private static AsyncOperation pendingOperation;
-        private static readonly List<Routine> routines = new List<Routine>();
+        private static readonly List<Coroutine> routines = new List<Coroutine>();
         private static readonly List<KeyValuePair<GameObject, double>> delayed = new List<KeyValuePair<GameObject, double>>();
         private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -86,13 +88,13 @@ namespace UnityEngine
                     Send(b, "Update");
                 }
             });
-            foreach (Routine r in routines.ToArray())
+            foreach (Coroutine r in routines.ToArray())
             {
                 if (!r.owner || !r.owner.gameObject.activeInHierarchy)
                 {
                     routines.Remove(r);
                 }
-                else if (Ready(r))
+                else if (routines.Contains(r) && Ready(r))
                 {
                     Resume(r);
                 }
@@ -234,14 +236,20 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
-            Routine r = new Routine { owner = owner, body = body };
+            Coroutine r = new Coroutine { owner = owner, body = body };
             routines.Add(r);
             Resume(r);
+            return r;
         }
 
-        private static bool Ready(Routine r)
+        internal static void StopCoroutine(Coroutine r)
+        {
+            routines.Remove(r);
+        }
+
+        private static bool Ready(Coroutine r)
         {
             object wait = r.body.Current;
             if (wait is WaitForEndOfFrame)
@@ -255,7 +263,7 @@ namespace UnityEngine
             return r.frame < frameCount && time >= r.until - 1e-6;
         }
 
-        private static void Resume(Routine r)
+        private static void Resume(Coroutine r)
         {
             bool more;
             try
