@@ -18,7 +18,6 @@ namespace UnityEngine
 
     public static class Engine
     {
-
         /// <summary>The scene builders, by scene name; the host registers them.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         /// <summary>Every object of the loaded scene, active or not, in the order they were made.</summary>
