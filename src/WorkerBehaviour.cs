@@ -57,7 +57,7 @@ public class WorkerBehaviour : MonoBehaviour
             if (hit.transform.tag == "Coal")
             {
                 coal = hit.transform.gameObject.GetComponent<Coal>();
-                GameObject particles = (GameObject)Instantiate(_hitParticle, hit.point, Quaternion.LookRotation(hit.normal));
+                GameObject particles = Instantiate(_hitParticle, hit.point, Quaternion.LookRotation(hit.normal));
 
                 if (coal)
                 {
@@ -80,7 +80,7 @@ public class WorkerBehaviour : MonoBehaviour
         {
             // Dig particles are spawned for any hit, but only hits on Coal objects schedule their
             // removal.
-            GameObject particles = (GameObject)Instantiate(_digParticle, hit.point, Quaternion.LookRotation(hit.normal));
+            GameObject particles = Instantiate(_digParticle, hit.point, Quaternion.LookRotation(hit.normal));
             if (hit.transform.tag == "Coal")
             {
                 Destroy(particles, 1f);
