@@ -35,10 +35,10 @@ public class PickUpItem : MonoBehaviour
                 _ePressed = false;
                 // Takes the first WorkerBehaviour found in the scene, not necessarily the
                 // colliding one.
-                WorkerBehaviour sayo = FindObjectOfType<WorkerBehaviour>();
-                if (sayo)
+                WorkerBehaviour worker = FindObjectOfType<WorkerBehaviour>();
+                if (worker)
                 {
-                    sayo.PickUpItem(itemType);
+                    worker.PickUpItem(itemType);
                     //tutorial
                     if (TutorialsManager.TutorialsCompleted == 0 && itemType==itemType.Pickaxe)
                     {
