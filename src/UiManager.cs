@@ -323,7 +323,7 @@ public class UiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The text counts down 5, 4, 3, 2 over four seconds and never shows 1.
+    /// The text counts down 5, 4, 3, 2, 1 over four seconds.
     /// </summary>
     private IEnumerator WarrningCountDown()
     {
