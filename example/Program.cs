@@ -1,5 +1,5 @@
 // The start: does the engine's part on the Unity stand-in. It builds a scene, runs the frames,
-// takes the player's typed commands (shared/PLAN.md) and prints what the screen shows that changed.
+// takes the player's typed commands (see README.md) and prints what the screen shows that changed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

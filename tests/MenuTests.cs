@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 and 12 to 20: roles, menus, alerts, tutorials, information, bell, lift, options, loading.</summary>
+/// <summary>Roles, menus, alerts, tutorials, information, the bell, the lift, options and loading.</summary>
 public class MenuTests : Play
 {
     private static bool Paused()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2 to 7: walk, take a tool, break coal, shovel it, take the barrow, tip it.</summary>
+/// <summary>Walking, taking a tool, breaking coal, shovelling it, taking the barrow and tipping it.</summary>
 public class MineTests : Play
 {
     [Fact]

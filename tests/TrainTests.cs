@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 11: drive the train, deliver coal, buy upgrades, keep them across loads.</summary>
+/// <summary>Driving the train, delivering coal, buying upgrades and keeping them across loads.</summary>
 public class TrainTests : Play
 {
     private static Transform Train()
